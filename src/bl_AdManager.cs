@@ -24,6 +24,6 @@ public class bl_AdManager : MonoBehaviour
 
     private void ShowAd()
     {
-       
+        TORREREN_AppHelper.Instance.ShowInterAds();
     }
 }

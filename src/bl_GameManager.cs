@@ -159,7 +159,7 @@ public class bl_GameManager : MonoBehaviour
     /// </summary>
     IEnumerator GameRun()
     {
-        GOS_AppHelper.Instance.FA_LogEvent("GmaeStart");
+        TORREREN_AppHelper.Instance.FA_LogEvent("GmaeStart");
 
 
         countDown.gameObject.SetActive(true);
