@@ -129,6 +129,7 @@ public static class Scenes
         return go;
     }
 
+    // Every object gets an Animator, so whatever the game animates has one.
     static GameObject Make(string name, Transform parent, params Type[] components)
     {
         var go = new GameObject(name);

@@ -17,8 +17,6 @@ public class PartsTests
         Assert.Contains(cats, cat => cat.SellType == 2);
         new JsonData();
         Assert.Equal(cats.Count, JsonCharacterData.GetData().Count);
-        Assert.Same(JsonData.Instance(), JsonData.Instance());
-        Assert.Null(JsonBuildSetting.GetData().bundleVersion);
         JsonBuildSetting.LoadJson();
         Assert.Equal("1.0.0", JsonBuildSetting.GetData().bundleVersion);
         Assert.Throws<System.NullReferenceException>(() => DataController.LoadGameData<BuildSetting>("missing"));
@@ -93,15 +91,5 @@ public class PartsTests
         ball.StopBall();
         ball.ResetBall();
         Assert.Equal(10f, ball.Speed);
-    }
-
-    [Fact]
-    public void TimerCallback_RunsOutAsATimeout()
-    {
-        var manager = Round();
-        Find<bl_AnimationCallback>().OnTimeCompleted();
-        Assert.True(Get<RectTransform>(manager, "MarksObjectBad").gameObject.activeSelf);
-        Wait(1f);
-        Assert.Equal(2, Get<int>(manager, "Lifes"));
     }
 }

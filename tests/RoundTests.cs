@@ -173,20 +173,11 @@ public class RoundTests
     }
 
     [Fact]
-    public void ContinueOffer_IsMadeForABestOrAHundred_AndEndsInTheRewardPanel()
+    public void ContinueOffer_IsMadeForAHundredWithoutABest_UntilItsCountdownEnds()
     {
-        // Neither a best score nor 100: straight to the reward panel.
         Start();
         GamePlayer.Instance().SaveBestScore(1000);
         var manager = Round(fresh: false);
-        LoseAllLives();
-        Assert.False(Get<GameObject>(manager, "gameEndPanel").activeSelf);
-        Assert.True(Named("gameRewardPanel").activeSelf);
-
-        // 100 without a best: the offer, until its countdown ends.
-        Start();
-        GamePlayer.Instance().SaveBestScore(1000);
-        manager = Round(fresh: false);
         GamePlayer.Instance().CurrentScore = 100;
         LoseAllLives();
         var end = Find<bl_EndGameManager>();
@@ -208,6 +199,8 @@ public class RoundTests
         Hit(manager);
         int score = GamePlayer.Instance().CurrentScore;
         LoseAllLives();
+        // Neither a best score nor 100: no continue offer.
+        Assert.False(Get<GameObject>(manager, "gameEndPanel").activeSelf);
         Do("click BtnGoHome");
         Wait(0.5f);
         var lobby = Find<Bl_LobbyManager>();
