@@ -456,10 +456,10 @@ public class bl_GameManager : MonoBehaviour
         Ball.SetIsCollider();
         float Angle = MarksObject.localEulerAngles.z;
 
-        // The raw angle difference does not wrap around 360, so 359 against 1 gives 358 and scores
-        // the minimum.
+        // The difference is taken the short way round the ring, so 359 against 1 gives 2.
         float dif = Angle - ballZ;
         dif = Mathf.Abs(dif);
+        if (dif > 180) dif = 360 - dif;
 
         if (isCollider)
         {

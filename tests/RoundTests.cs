@@ -71,9 +71,15 @@ public class RoundTests
         manager.Calculate(mouse + 30, true);
         Assert.Equal(10 + 1 + 1, GamePlayer.Instance().CurrentScore);
         Engine.Step();
+        // A hit a few degrees across 0 scores as a hit the same few degrees off elsewhere.
+        var marks = Get<RectTransform>(manager, "MarksObject");
+        marks.localEulerAngles = new Vector3(0, 0, 3);
+        manager.Calculate(358, true);
+        Assert.Equal(12 + 10 - 5 + 1 + 1, GamePlayer.Instance().CurrentScore);
+        Engine.Step();
         GamePlayer.Instance().SavePlayCount(7);
         Hit(manager);
-        Assert.Equal(12 + 11 + 3, GamePlayer.Instance().CurrentScore);
+        Assert.Equal(19 + 11 + 3, GamePlayer.Instance().CurrentScore);
     }
 
     [Fact]
