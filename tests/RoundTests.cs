@@ -72,8 +72,7 @@ public class RoundTests
         Assert.Equal(10 + 1 + 1, GamePlayer.Instance().CurrentScore);
         Engine.Step();
         // A hit a few degrees across 0 scores as a hit the same few degrees off elsewhere.
-        var marks = Get<RectTransform>(manager, "MarksObject");
-        marks.localEulerAngles = new Vector3(0, 0, 3);
+        Get<RectTransform>(manager, "MarksObject").localEulerAngles = new Vector3(0, 0, 3);
         manager.Calculate(358, true);
         Assert.Equal(12 + 10 - 5 + 1 + 1, GamePlayer.Instance().CurrentScore);
         Engine.Step();
