@@ -313,7 +313,8 @@ public class Bl_LobbyManager : MonoBehaviour
     {
         bgmSoundSource.Stop();
         TORREREN_AppHelper.Instance.ShowInterAds();
-        bgmSoundSource.Play();
+        if (!GamePlayer.Instance().OptionAudio)
+            bgmSoundSource.Play();
     }
 
     void RunTapSound()

@@ -30,8 +30,8 @@ public class bl_Ball : MonoBehaviour
 
     void FixedUpdate()
     {
-        // Rotation runs unless the game is both not playing and paused.
-        if (Manager.isPlaying || !Manager.isPaused)
+        // Rotation runs only while the game is playing and not paused, like the input in Update.
+        if (Manager.isPlaying && !Manager.isPaused)
             RotateBall();       
     }
 
@@ -82,7 +82,10 @@ public class bl_Ball : MonoBehaviour
     }
     public void StopBall()
     {
-        CurrentSpeed = Speed;
+        // Game over stops the ball twice (on the last miss and on the life lost), so only a moving
+        // ball's speed is saved.
+        if (Speed > 0)
+            CurrentSpeed = Speed;
         Speed = 0;
     }
 

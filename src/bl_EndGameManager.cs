@@ -29,12 +29,11 @@ public class bl_EndGameManager : MonoBehaviour
 
     void Start()
     {
-        Init();
     }
 
     void OnEnable()
     {
-        // Runs on every re-enable, resetting the countdown time.
+        // Runs on every enable, the first one included, resetting the countdown time.
         Init();
     }
     IEnumerator PlayAnimation()
@@ -73,6 +72,7 @@ public class bl_EndGameManager : MonoBehaviour
             {
                 isAd = true;
                 StartCoroutine(CountDown());
+                adButton.onClick.RemoveListener(OnClick_AdButton);
                 adButton.onClick.AddListener(OnClick_AdButton);
             }
             else
@@ -161,14 +161,14 @@ public class bl_EndGameManager : MonoBehaviour
     IEnumerator CountDown()
     {
         int i = 10;
-        // Counts 10 down to 0 at one step a second; i only decreases while countDown is assigned.
+        // Counts 10 down to 0 at one step a second, shown while countDown is assigned.
         while (i > -1)
         {
             if (countDown != null)
             {
                 countDown.text = i.ToString();
-                i--;
             }
+            i--;
             yield return new WaitForSeconds(1f);
         }
         // When the count runs out, hides via the animations and opens the reward panel.

@@ -689,12 +689,15 @@ public class bl_GameManager : MonoBehaviour
         gameEndPanel.gameObject.SetActive(true);
     }
 
+    int rewardedCoin;
     void RewardCoin(){
 
         var oriCoin= GamePlayer.Instance().LoadCoin(0);
 
-        // Coins are a quarter of the score, truncated. A score of 123 awards 30.
-        var rewardCoin = (int)(GamePlayer.Instance().CurrentScore * 0.25f);
+        // Coins are a quarter of the score, truncated, less what an earlier game over in this
+        // game already paid. A score of 123 awards 30.
+        var rewardCoin = (int)(GamePlayer.Instance().CurrentScore * 0.25f) - rewardedCoin;
+        rewardedCoin += rewardCoin;
         GamePlayer.Instance().SaveCoin(oriCoin + rewardCoin);
         coinText.text = (oriCoin + rewardCoin).ToString();
 

@@ -44,10 +44,10 @@ public class bl_RewardEndManager : MonoBehaviour
         Animator animatorrewardObj2 = rewardObj2.GetComponent<Animator>();
         animatorrewardObj2.enabled = true;
         animatorrewardObj2.SetBool("IsClick", true);
+        RunTapSound();
 
         // The half-second wait lets the reward animations start before the scene changes.
         yield return new WaitForSeconds(0.5f);
-        RunTapSound();
         // Loading by name requires "Lobby" in the build settings.
         SceneManager.LoadScene("Lobby");
     }

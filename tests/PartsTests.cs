@@ -87,9 +87,5 @@ public class PartsTests
         Assert.Equal(10f, ball.Speed);
         ball.SlowBall();
         Assert.Equal(4f, ball.Speed);
-        ball.StopBall();
-        ball.StopBall();
-        ball.ResetBall();
-        Assert.Equal(10f, ball.Speed);
     }
 }

@@ -154,11 +154,14 @@ public class RoundTests
     {
         var manager = Round();
         Hit(manager);
+        Hit(manager);
+        Hit(manager);
         int score = GamePlayer.Instance().CurrentScore;
         LoseAllLives();
         var end = Find<bl_EndGameManager>();
         Wait(0.1f);
         Assert.Equal("10", end.countDown.text);
+        Assert.Equal(1, Count("Analytics: GameEnd"));
         Do("click adButton");
         Wait(3.1f);
         Assert.True(GamePlayer.Instance().IsAdImage);
@@ -168,9 +171,11 @@ public class RoundTests
         Assert.Equal(score, GamePlayer.Instance().CurrentScore);
         Assert.Equal(3, Lifes(manager));
         Assert.Equal("Lifes3", Health(manager));
-        Assert.Equal(10f, Find<bl_Ball>().Speed);
+        Assert.Equal(25f, Find<bl_Ball>().Speed);
 
+        // The second game over pays nothing more for the score that the first one paid for.
         LoseAllLives();
+        Assert.Equal(score / 4, GamePlayer.Instance().LoadCoin(0));
         Wait(1.1f);
         Assert.False(end.gameObject.activeSelf);
         Assert.True(Named("gameRewardPanel").activeSelf);

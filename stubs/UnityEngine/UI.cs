@@ -10,6 +10,7 @@ namespace UnityEngine.Events
     {
         readonly List<Action> calls = new List<Action>();
         public void AddListener(Action call) => calls.Add(call);
+        public void RemoveListener(Action call) => calls.Remove(call);
         public void RemoveAllListeners() => calls.Clear();
         public void Invoke() { foreach (Action call in calls.ToArray()) call(); }
     }
