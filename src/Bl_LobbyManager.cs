@@ -64,7 +64,7 @@ public class Bl_LobbyManager : MonoBehaviour
     static int Cnt_moreGameTurn = 4;
     static int Cnt_InterAdsTurn = 2;
 
-    const string _reqLeaderboard_rank = "YOUR_LEADERBOARD_ID";
+    const string _reqLeaderboard_rank = GPGSIds.leaderboard_best_score;
 
     private void Awake()
     {
@@ -531,6 +531,6 @@ public class Bl_LobbyManager : MonoBehaviour
         // scene changes. The scene named "Game" must be in the build settings.
         yield return new WaitForSeconds(0.5f);
         GamePlayActive(false);
-        SceneManager.LoadScene("Game");
+        SceneManager.LoadScene(StringData.SceneGame);
     }
 }

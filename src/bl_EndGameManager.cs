@@ -61,7 +61,7 @@ public class bl_EndGameManager : MonoBehaviour
         // Only a new best score is sent to the leaderboard.
         if (GamePlayer.Instance().isBestScore)
         {
-            TORREREN_AppHelper.Instance.GPGS_AGC_SendLeaderboardScore(GamePlayer.Instance().CurrentScore, "YOUR_LEADERBOARD_ID");
+            TORREREN_AppHelper.Instance.GPGS_AGC_SendLeaderboardScore(GamePlayer.Instance().CurrentScore, GPGSIds.leaderboard_best_score);
         }
 
         if (!GamePlayer.Instance().IsAdImage)

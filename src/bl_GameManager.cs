@@ -295,7 +295,7 @@ public class bl_GameManager : MonoBehaviour
         string defaultTailFileName = string.Empty;
 
         //초기화 되면 Default CharacterId = 10000 으로 한다.
-        var selectdeCharacer = GamePlayer.Instance().LoadSelectedCharacter(10000);
+        var selectdeCharacer = GamePlayer.Instance().LoadSelectedCharacter(ConstData.startCharacterId);
 
         foreach (var item in characterlist)
         {
@@ -642,7 +642,7 @@ public class bl_GameManager : MonoBehaviour
         AudioEnable = !AudioEnable;
         GamePlayer.Instance().SaveAudio(AudioEnable ? 1 : 0);
         // Builds rich-text markup, so AudioText needs Rich Text enabled to show the colour.
-        AudioText.text = string.Format("Audio\n<color={0}>{1}</color>", AudioEnable ? "green" : "red", AudioEnable ? "On" : "Off");
+        AudioText.text = string.Format("Audio\n<color={0}>{1}</color>", AudioEnable ? StringData.GoodColor : StringData.BadColor, AudioEnable ? StringData.AudioOn : StringData.AudioOff);
         AudioListener.pause = !AudioEnable;
     }
 
@@ -701,7 +701,7 @@ public class bl_GameManager : MonoBehaviour
         GamePlayer.Instance().SaveCoin(oriCoin + rewardCoin);
         coinText.text = (oriCoin + rewardCoin).ToString();
 
-        rewardCoinText.text = "RewardCoin : " + rewardCoin;
+        rewardCoinText.text = StringData.RewardMessage + rewardCoin;
         rewardCoinPopupText.text = (oriCoin + rewardCoin).ToString();
     }
 

@@ -38,7 +38,7 @@ public class bl_IntroManager : MonoBehaviour
         
 
         // The scene name must match a scene in the build settings.
-        SceneManager.LoadScene("Lobby");
+        SceneManager.LoadScene(StringData.SceneLobby);
 
 
     }

@@ -49,7 +49,7 @@ public class bl_RewardEndManager : MonoBehaviour
         // The half-second wait lets the reward animations start before the scene changes.
         yield return new WaitForSeconds(0.5f);
         // Loading by name requires "Lobby" in the build settings.
-        SceneManager.LoadScene("Lobby");
+        SceneManager.LoadScene(StringData.SceneLobby);
     }
 
     void RunTapSound()

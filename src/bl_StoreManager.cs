@@ -86,7 +86,7 @@ public class bl_StoreManager : MonoBehaviour
         foreach (CharacterData characterData in characterList)
         {
             // Free cats (SellType 0) are marked owned on every start.
-            if (characterData.SellType == 0)
+            if (characterData.SellType == (int)SellType.BaseHold)
             {
                 GamePlayer.Instance().SaveCharacter(characterData.CharacterId
                     , 1);
@@ -145,7 +145,7 @@ public class bl_StoreManager : MonoBehaviour
                 // and Transform.Find locates slots by it.
                 character.name = characterList[i].CharacterId.ToString();
 
-                if (characterList[i].SellType == 2)
+                if (characterList[i].SellType == (int)SellType.AdSell)
                 {
                     SetAdCharacter(characterList, i, character, btn);
                 }
@@ -191,7 +191,7 @@ public class bl_StoreManager : MonoBehaviour
         character.transform.GetChild(childIndexCoinIcon).gameObject.SetActive(true);
         // Ad cats keep the price text set above, because IsSale and the click handler read it, but
         // the text and icon are hidden.
-        if (characterList[i].SellType == 2)
+        if (characterList[i].SellType == (int)SellType.AdSell)
         {
             character.transform.GetChild(childIndexCoinText).gameObject.SetActive(false);
             character.transform.GetChild(childIndexCoinIcon).gameObject.SetActive(false);
@@ -276,7 +276,7 @@ public class bl_StoreManager : MonoBehaviour
         RunTapSound();
 
         var btn = selectButton;
-        if (sellType == 2)
+        if (sellType == (int)SellType.AdSell)
         {
             if (TORREREN_AppHelper.Instance.isVideoAdsAble)
             {
@@ -294,7 +294,7 @@ public class bl_StoreManager : MonoBehaviour
                 });
             }
         }
-        else if (sellType == 1)
+        else if (sellType == (int)SellType.AbleSell)
         {
             // The price is parsed from the slot's coin text, not read from characterList.
             // BtnCharacterImg_OnClick opened the panel only if the balance covered it.
@@ -399,8 +399,7 @@ public class bl_StoreManager : MonoBehaviour
         RunTapSound();
         selectButton = btn;
 
-        // Same inclusive range as ConstData startCharacterId..endCharacterId.
-        for (int i = 10000; i <= 10008; i++)
+        for (int i = ConstData.startCharacterId; i <= ConstData.endCharacterId; i++)
         {
             Transform find = CatPanel.transform.Find(i.ToString());
             if (find != null)
