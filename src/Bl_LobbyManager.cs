@@ -335,7 +335,7 @@ public class Bl_LobbyManager : MonoBehaviour
         // A stored 0 maps to OptionAudio true, and OptionAudio true means muted: music is stopped
         // and tap sounds are skipped. Keep this inverted mapping in step with the save in
         // OnEventAudioToogle.
-        GamePlayer.Instance().OptionAudio = GamePlayer.Instance().LoadOptionAudio(1) == 0 ? true : false;
+        GamePlayer.Instance().OptionAudio = GamePlayer.Instance().LoadOptionAudio(1) == 0;
         audioToggle.isOn = GamePlayer.Instance().OptionAudio;
     }
 
@@ -450,7 +450,7 @@ public class Bl_LobbyManager : MonoBehaviour
         // This flag is separate from OptionAudio. It pauses the whole AudioListener and is stored
         // as 1 for enabled, the opposite encoding of the option audio value.
         AudioEnable = !AudioEnable;
-        GamePlayer.Instance().SaveAudio((AudioEnable) ? 1 : 0);
+        GamePlayer.Instance().SaveAudio(AudioEnable ? 1 : 0);
         AudioListener.pause = !AudioEnable;
     }
 

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using System.IO;
 using UnityEngine;
 
 public class DataController : MonoBehaviour
@@ -16,9 +15,7 @@ public class DataController : MonoBehaviour
     /// </summary>
     public static T LoadGameData<T>(string gameDataFileName)
     {
-        T gameData = default(T);
-        TextAsset dataAsJson = Resources.Load(Path.Combine(string.Empty, gameDataFileName)) as TextAsset;
-        gameData = JsonConvert.DeserializeObject<T>(dataAsJson.text);
-        return gameData;
+        TextAsset dataAsJson = Resources.Load(gameDataFileName) as TextAsset;
+        return JsonConvert.DeserializeObject<T>(dataAsJson.text);
     }
 }

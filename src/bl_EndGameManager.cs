@@ -78,7 +78,7 @@ public class bl_EndGameManager : MonoBehaviour
             else
             {
                 StartCoroutine(ActivePanel());
-                gameRewardPanel.gameObject.SetActive(true);
+                gameRewardPanel.SetActive(true);
             }
         }
         else
@@ -88,7 +88,7 @@ public class bl_EndGameManager : MonoBehaviour
             if (isAd)
             {
                 gameObject.SetActive(false);
-                gameRewardPanel.gameObject.SetActive(true);
+                gameRewardPanel.SetActive(true);
             }
             else
             {
@@ -174,6 +174,6 @@ public class bl_EndGameManager : MonoBehaviour
         // When the count runs out, hides via the animations and opens the reward panel.
         StartCoroutine(PlayAnimation());
         
-        gameRewardPanel.gameObject.SetActive(true);
+        gameRewardPanel.SetActive(true);
     }
 }

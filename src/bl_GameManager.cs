@@ -113,7 +113,7 @@ public class bl_GameManager : MonoBehaviour
 
     void Start()
     {
-        JsonData data = new JsonData();
+        new JsonData();
         SelectedCharacter();
 
         PlayInAnimation();
@@ -149,7 +149,7 @@ public class bl_GameManager : MonoBehaviour
         Circle.GetComponent<Animator>().Play("Do",0,0);
         this.ScoreText.GetComponent<Animator>().enabled = true;
         this.ScoreText.GetComponent<Animator>().Play("Do", 0, 0);
-        HealthImg.GetComponent<Animator>().enabled = true; ;
+        HealthImg.GetComponent<Animator>().enabled = true;
         HealthImg.GetComponent<Animator>().Play("Do", 0, 0);
 
     }
@@ -407,7 +407,7 @@ public class bl_GameManager : MonoBehaviour
     {
         for (int i = 0; i < 7; i++)
         {
-            GameObject go = Instantiate(FloatTextPrefab) as GameObject;
+            GameObject go = Instantiate(FloatTextPrefab);
             go.transform.SetParent(InstancePanel, false);
             go.SetActive(false);
             FloatTextPool.Add(go);
@@ -620,7 +620,6 @@ public class bl_GameManager : MonoBehaviour
         int hs = GamePlayer.Instance().LoadBestScore(0);
         if (GamePlayer.Instance().CurrentScore > hs)
         {
-            hs = GamePlayer.Instance().CurrentScore;
             GamePlayer.Instance().SaveBestScore(GamePlayer.Instance().CurrentScore);
         }
     }
@@ -686,7 +685,7 @@ public class bl_GameManager : MonoBehaviour
         RewardCoin();
 
         this.MarksObject.gameObject.SetActive(false);
-        gameEndPanel.gameObject.SetActive(true);
+        gameEndPanel.SetActive(true);
     }
 
     int rewardedCoin;

@@ -214,24 +214,22 @@ public class bl_StoreManager : MonoBehaviour
     {
         btn.transform.GetChild(childIndexAdImage).gameObject.SetActive(false);
         character.transform.GetChild(childIndexHoldText).gameObject.SetActive(true);
-        var addBtn = false;
         character.onClick.AddListener(() =>
         {
             BtnCharacterImgSelect_OnClick(btn);
         });
-        return addBtn;
+        return false;
     }
 
     bool SetSelectCharacter(Button character, Button btn)
     {
         btn.transform.GetChild(childIndexAdImage).gameObject.SetActive(false);
         character.transform.GetChild(childIndexSelectText).gameObject.SetActive(true);
-        var addBtn = false;
         character.onClick.AddListener(() =>
         {
             BtnCharacterImgSelect_OnClick(btn);
         });
-        return addBtn;
+        return false;
     }
 
     void SetImageCharacter(List<CharacterData> characterList, int i, Button character)
@@ -261,8 +259,7 @@ public class bl_StoreManager : MonoBehaviour
         }
         else
         {
-            var tempX = nextPositon.x;
-            nextPositon.x = tempX + 230f;
+            nextPositon.x += 230f;
         }
 
         return nextPositon;
@@ -332,7 +329,7 @@ public class bl_StoreManager : MonoBehaviour
             Transform find = CatPanel.transform.Find(i.ToString());
             if (find != null)
             {
-                if (find.GetChild(childIndexSelectText).gameObject.activeSelf == true)
+                if (find.GetChild(childIndexSelectText).gameObject.activeSelf)
                 {
                     find.GetChild(childIndexHoldText).gameObject.SetActive(true);
                     find.GetChild(childIndexSelectText).gameObject.SetActive(false);
@@ -404,7 +401,7 @@ public class bl_StoreManager : MonoBehaviour
             Transform find = CatPanel.transform.Find(i.ToString());
             if (find != null)
             {
-                if (find.GetChild(childIndexSelectText).gameObject.activeSelf == true)
+                if (find.GetChild(childIndexSelectText).gameObject.activeSelf)
                 {
                     find.GetChild(childIndexHoldText).gameObject.SetActive(true);
                     find.GetChild(childIndexSelectText).gameObject.SetActive(false);
