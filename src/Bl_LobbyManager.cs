@@ -96,7 +96,7 @@ public class Bl_LobbyManager : MonoBehaviour
         SetUICoin();
         CheckScore();
 
-        audioToggle.onValueChanged.AddListener(OnEventAudioToogle);
+        audioToggle.onValueChanged.AddListener(OnEventAudioToggle);
         BtnCharacter.onClick.AddListener(OnClick_BtnCharacter);
         BtnClose.onClick.AddListener(OnClick_BtnClose);
         BtnRanking.onClick.AddListener(OnClick_BtnRanking);
@@ -334,7 +334,7 @@ public class Bl_LobbyManager : MonoBehaviour
     {
         // A stored 0 maps to OptionAudio true, and OptionAudio true means muted: music is stopped
         // and tap sounds are skipped. Keep this inverted mapping in step with the save in
-        // OnEventAudioToogle.
+        // OnEventAudioToggle.
         GamePlayer.Instance().OptionAudio = GamePlayer.Instance().LoadOptionAudio(1) == 0;
         audioToggle.isOn = GamePlayer.Instance().OptionAudio;
     }
@@ -404,7 +404,7 @@ public class Bl_LobbyManager : MonoBehaviour
         }
     }
 
-    void OnEventAudioToogle(bool isValue)
+    void OnEventAudioToggle(bool isValue)
     {
         RunTapSound();
         // The toggle being on means muted, so it is saved as 0. This is the same inverted encoding
@@ -422,7 +422,7 @@ public class Bl_LobbyManager : MonoBehaviour
         }
     }
 
-    void OnEventHelpToogle(bool isValue)
+    void OnEventHelpToggle(bool isValue)
     {
         RunTapSound();
     }

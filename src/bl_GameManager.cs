@@ -99,7 +99,7 @@ public class bl_GameManager : MonoBehaviour
     float Speed = 10;
    
     #endregion
-    float circleRatationStartTime = 25f;//잠시후에 원을 회전하기 위
+    float circleRotationStartTime = 25f;//잠시후에 원을 회전하기 위
     void Awake()
     {
         //You can alter this value to play the game at the FPS that you want.
@@ -271,10 +271,10 @@ public class bl_GameManager : MonoBehaviour
 
     void RotateCircle()
     {
-        // The ring only starts turning once play time passes circleRatationStartTime (25 seconds),
+        // The ring only starts turning once play time passes circleRotationStartTime (25 seconds),
         // so early rounds use a still ring. Rotation rate is Speed*4, for example 40 degrees per
         // second at Speed 10.
-        if (timeSpan > circleRatationStartTime)
+        if (timeSpan > circleRotationStartTime)
             Circle.Rotate(Direction * Time.deltaTime * (Speed*4));
     }
 
@@ -295,11 +295,11 @@ public class bl_GameManager : MonoBehaviour
         string defaultTailFileName = string.Empty;
 
         //초기화 되면 Default CharacterId = 10000 으로 한다.
-        var selectdeCharacer = GamePlayer.Instance().LoadSelectedCharacter(ConstData.startCharacterId);
+        var selectedCharacter = GamePlayer.Instance().LoadSelectedCharacter(ConstData.startCharacterId);
 
         foreach (var item in characterlist)
         {
-            if (selectdeCharacer == item.CharacterId)
+            if (selectedCharacter == item.CharacterId)
             {
                 defaultFileName = item.ResourceFileName_Play;
                 defaultTailFileName = item.ResourceFileName_Play_Tail;

@@ -38,12 +38,12 @@ public class bl_RewardEndManager : MonoBehaviour
     /// </summary>
     IEnumerator PlayRewardAnimation()
     {
-        Animator animatorrewardObj1 = rewardObj1.GetComponent<Animator>();
-        animatorrewardObj1.enabled = true;
-        animatorrewardObj1.SetBool("IsClick", true);
-        Animator animatorrewardObj2 = rewardObj2.GetComponent<Animator>();
-        animatorrewardObj2.enabled = true;
-        animatorrewardObj2.SetBool("IsClick", true);
+        Animator animatorRewardObj1 = rewardObj1.GetComponent<Animator>();
+        animatorRewardObj1.enabled = true;
+        animatorRewardObj1.SetBool("IsClick", true);
+        Animator animatorRewardObj2 = rewardObj2.GetComponent<Animator>();
+        animatorRewardObj2.enabled = true;
+        animatorRewardObj2.SetBool("IsClick", true);
         RunTapSound();
 
         // The half-second wait lets the reward animations start before the scene changes.

@@ -124,14 +124,14 @@ public class bl_StoreManager : MonoBehaviour
     {
         GamePlayer.Instance().SelectedCharacter = GamePlayer.Instance().LoadSelectedCharacter(0);
 
-        Vector3 nextPositon = new Vector3(10, -130, 0);
+        Vector3 nextPosition = new Vector3(10, -130, 0);
 
         for (int i = 0; i < CharacterSlotCount; i++)
         {
-            var character = Instantiate(btnCharacter, nextPositon, Quaternion.identity, CatPanel.transform);
+            var character = Instantiate(btnCharacter, nextPosition, Quaternion.identity, CatPanel.transform);
             // Instantiate with a parent treats the position as world space; this places the slot
             // relative to CatPanel.
-            character.transform.localPosition = nextPositon;
+            character.transform.localPosition = nextPosition;
             Button btn = character;
 
             //list out of index return Comming Soon
@@ -180,7 +180,7 @@ public class bl_StoreManager : MonoBehaviour
             }
 
             SetImageCharacter(characterList, i, character);
-            nextPositon = SetLine(nextPositon, i);
+            nextPosition = SetLine(nextPosition, i);
         }
     }
 
@@ -249,20 +249,20 @@ public class bl_StoreManager : MonoBehaviour
     /// Three columns: x goes 10, 240, 470; after every third slot x resets to 10 and y drops 280.
     /// For i = 2, (2+1) % 3 == 0, so the fourth slot starts at (10, -410).
     /// </summary>
-    Vector3 SetLine(Vector3 nextPositon, int i)
+    Vector3 SetLine(Vector3 nextPosition, int i)
     {
         var lineNum = (i + 1) % 3; //0,1,2 반복
         if (lineNum == 0)
         {
-            nextPositon.x = 10;
-            nextPositon.y += -280f;
+            nextPosition.x = 10;
+            nextPosition.y += -280f;
         }
         else
         {
-            nextPositon.x += 230f;
+            nextPosition.x += 230f;
         }
 
-        return nextPositon;
+        return nextPosition;
     }
 
     /// <summary>
